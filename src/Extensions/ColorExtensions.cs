@@ -14,7 +14,7 @@ namespace CD_Compare.Extensions
 		/// </summary>
 		/// <param name="strColor">A valid color values in the form of a hex string.</param>
 		/// <returns>The <see cref="Color"/> instance with the specified hex string.</returns>
-		public static Color ColorFromHexString(string strColor)
+		public static Color ColorFromHexString(this string strColor)
 		{
 			try
 			{

@@ -18,6 +18,9 @@ namespace CD_Compare.Models
 		[XmlIgnore]
 		public static string MachineListFileName { get; } = Path.Combine(Path.GetTempPath(), Resources.Constants.MachineListFileName);
 
+		[XmlIgnore]
+		public static string MachineListExtension { get; } = Resources.Constants.MachineControlFileExtension;
+
 		private bool disposed = false;
 
 		public ControlDefinition(ControlDefinitionSide side, IDisplayItem rootObject)

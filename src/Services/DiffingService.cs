@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using ChookDirRetriever;
 using CD_Compare.Interfaces;
 using CD_Compare.Models;
 using CD_Compare.Resources;

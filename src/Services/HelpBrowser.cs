@@ -6,7 +6,6 @@
 using System;
 using System.Text;
 using System.IO;
-using ChookDirRetriever;
 using CD_Compare.Interfaces;
 
 namespace CD_Compare.Services

@@ -408,7 +408,7 @@ namespace CD_Compare.ViewModels
                     var controlDefinitionListView = Unity.Resolve<ControlDefinitionListView>();
                     controlDefinitionListView.DataContext = viewModel;
                     var dialogResult = controlDefinitionListView.ShowDialog();
-                    if (dialogResult is { Value: true } && viewModel.SelectedControlDefinitionItem != null)
+                    if (dialogResult == true && viewModel.SelectedControlDefinitionItem != null)
                     {
                         var controlDefinitionItem = viewModel.SelectedControlDefinitionItem;
                         var rootDisplayItem = new DisplayItemViewModel(null, NodeType.Root, Unity);
@@ -836,7 +836,7 @@ namespace CD_Compare.ViewModels
             var cv = Unity.Resolve<ConfigurationView>();
             cv.DataContext = vm;
             var returnValue = cv.ShowDialog();
-            if (returnValue is { Value: true })
+            if (returnValue == true)
             {
                 vm.SaveConfig();
                 

@@ -17,7 +17,7 @@ namespace CD_Compare.Views
     public CDCompareView()
     {
       InitializeComponent();
-      this.HideMinimizeAndMaximizeButtons(allowResize: false, showMax: false);
+      this.HideMinimizeAndMaximizeButtons(hideMaximize: true);
 
       DataContextChanged += OnDataContextChanged;
 

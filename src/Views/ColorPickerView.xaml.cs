@@ -11,7 +11,7 @@ namespace CD_Compare.Views
     public ColorPickerView()
     {
       InitializeComponent();
-      this.HideMinimizeAndMaximizeButtons(showClose : false);
+      this.HideMinimizeAndMaximizeButtons(hideAll: true);
       Loaded += OnWindowLoaded;
     }
 
