@@ -232,7 +232,7 @@ namespace CD_Compare.ViewModels
 
         private int CurrentDifferenceIndex
         {
-            get => currentDifferenceIndex.GetValueOrDefault();
+            get => currentDifferenceIndex ?? -1;
             set
             {
                 if (value < 0)
