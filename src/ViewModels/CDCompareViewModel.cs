@@ -635,7 +635,7 @@ namespace CD_Compare.ViewModels
 
                 }
 
-                RaisePropertyChanged("ControlFileName");
+                RaisePropertyChanged(nameof(LeftSelectedFileName));
                 RaisePropertyChanged(nameof(LeftControlDefinition));
                 RaisePropertyChanged(nameof(LeftPostFileName));
             }
@@ -656,7 +656,7 @@ namespace CD_Compare.ViewModels
                     RaisePropertyChanged(nameof(RightDefinitionToolTip));
                 }
 
-                RaisePropertyChanged("ControlFileName");
+                RaisePropertyChanged(nameof(RightSelectedFileName));
                 RaisePropertyChanged(nameof(RightControlDefinition));
                 RaisePropertyChanged(nameof(RightPostFileName));
             }
