@@ -4,7 +4,6 @@ using Xunit;
 
 namespace CD_Compare.Tests
 {
-  [Collection(TempFilesCollection.Name)]
   public class ControlDefinitionTests
   {
     [Theory]
