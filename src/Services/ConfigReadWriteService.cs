@@ -56,6 +56,9 @@ namespace CD_Compare.Services
     {
       public override Type BindToType(string assemblyName, string typeName)
       {
+        Type type = Type.GetType(typeName);
+        if (type != null && type.IsPrimitive)
+          return type;
         throw new SerializationException("Unexpected type in configuration file: " + typeName);
       }
     }
