@@ -529,6 +529,7 @@ namespace CD_Compare.ViewModels
                         new ParameterOverride("diffForPostText", inPostTextMode));
                     diffingService.RunDiff(leftControlDefinition.RootObject, rightControlDefinition.RootObject);
                     differences = new List<Tuple<IDisplayItem, IDisplayItem>>(diffingService.DifferentItems);
+                    currentDifferenceIndex = null;
                     DifferencesCount = differences.Count;
                     EnableDifferencesButton = DifferencesCount > 0;
                     EnableNextButton = DifferencesCount > 0;
