@@ -509,6 +509,7 @@ namespace CD_Compare.ViewModels
 
         private bool LoadFile(ControlDefinition cd)
         {
+            cd.DiffMode = inPostTextMode ? DiffingMode.PostText : DiffingMode.ControlDefinition;
             cd.XmlDocument.Load(inPostTextMode ? cd.PostTextDataFileName : cd.DataFileName);
             
             var parser = Unity.Resolve<IControlDefinitionXmlParser>(new ParameterOverride("parseForPostText", inPostTextMode));
