@@ -428,8 +428,7 @@ namespace CD_Compare.ViewModels
 
                     break;
                 default:
-                    controlDefinition = null;
-                    break;
+                    return false;
             }
 
             if (controlDefinition == null)
