@@ -28,7 +28,7 @@ namespace CD_Compare.Resources
 
 		public const string MachineListFileName = "CD_List.xml";
 
-		public const string MiscIntRealValueTopic = "Misc. Integer/Real Values (Topic)";
+		public const string MiscIntRealValueTopic = "Misc.Integer/Real Values (Topic)";
 
 		public const string None = "NONE";
 
