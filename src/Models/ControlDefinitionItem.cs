@@ -14,7 +14,7 @@ namespace CD_Compare.Models
 			Type = type;
 			// Any post processor name containing NONE, for example "NONE", is shown as the
 			// localized default-setting text.
-			PostProcessor = postProcessor.Contains(Resources.Constants.None) ? Strings.DefaultSetting : postProcessor;
+			PostProcessor = postProcessor?.Contains(Resources.Constants.None) == true ? Strings.DefaultSetting : postProcessor;
 			IsEnabled = isEnabled;
 		}
 

@@ -22,5 +22,13 @@ namespace CD_Compare.Tests
 
       Assert.Equal(@"C:\Posts\Lathe.pst", row.PostProcessor);
     }
+
+    [Fact]
+    public void MissingPostStaysMissing()
+    {
+      var row = new ControlDefinitionItem(MachineType.Mill, null, true);
+
+      Assert.Null(row.PostProcessor);
+    }
   }
 }
