@@ -1,7 +1,8 @@
 /*
  * Compares two display trees node by node, colors the differing nodes and their ancestors through
  * the coloring service, and collects the differing pairs in DifferentItems. RunDiff recurses over
- * children paired by position. When diffing control-definition data rather than post text,
+ * children paired by position and records the trailing children of the longer list with no partner.
+ * When diffing control-definition data rather than post text,
  * CheckForMiscIntTopic runs before each pair so that a Misc. Integer/Real Values topic present on
  * only one side does not shift every later pair out of line. DifferentItems is never cleared here,
  * so repeated runs on one instance keep adding to it.
@@ -72,25 +73,49 @@ namespace CD_Compare.Services
 
 			using var leftEnumerator = leftRoot.Children.GetEnumerator();
 			using var rightEnumerator = rightRoot.Children.GetEnumerator();
-			// Pairs children by position and stops when either list runs out, so trailing children
-			// of the longer list are never visited.
-			while (leftEnumerator.MoveNext() && rightEnumerator.MoveNext())
+			// Pairs children by position until either list runs out; the trailing children of the
+			// longer list are then recorded with no partner.
+			bool leftHasCurrent, rightHasCurrent;
+			while ((leftHasCurrent = leftEnumerator.MoveNext()) & (rightHasCurrent = rightEnumerator.MoveNext()))
 			{
 				if (isForPostText is false)
 				{
-					CheckForMiscIntTopic(leftEnumerator, rightEnumerator);
+					CheckForMiscIntTopic(leftEnumerator, rightEnumerator, ref leftHasCurrent, ref rightHasCurrent);
+				}
+				if (!leftHasCurrent || !rightHasCurrent)
+				{
+					break;
 				}
 				RunDiff(leftEnumerator.Current, rightEnumerator.Current);
+			}
+			RecordUnpaired(leftEnumerator, leftHasCurrent, true);
+			RecordUnpaired(rightEnumerator, rightHasCurrent, false);
+		}
+
+		/// <summary>
+		/// Colors the enumerator's current item, its subtree and its ancestry, and records it with a
+		/// null partner, then does the same for each item after it.
+		/// </summary>
+		private void RecordUnpaired(IEnumerator<IDisplayItem> enumerator, bool hasCurrent, bool isLeft)
+		{
+			for (; hasCurrent; hasCurrent = enumerator.MoveNext())
+			{
+				coloringService.ColorAllChildren(enumerator.Current);
+				coloringService.ColorAncestry(enumerator.Current);
+				DifferentItems.Add(isLeft
+					? new Tuple<IDisplayItem, IDisplayItem>(enumerator.Current, null)
+					: new Tuple<IDisplayItem, IDisplayItem>(null, enumerator.Current));
 			}
 		}
 
 		/// <summary>
 		/// If exactly one side's current item is the misc-values topic, it is recorded with a null
-		/// partner and its enumerator is advanced past it. Example: left [A, Misc, B] against right
-		/// [A, B]; at the second pair the left moves on to B, so RunDiff then compares B with B.
+		/// partner and its enumerator is advanced past it; its has-current flag tells whether an item
+		/// followed. Example: left [A, Misc, B] against right [A, B]; at the second pair the left
+		/// moves on to B, so RunDiff then compares B with B.
 		/// </summary>
 		private void CheckForMiscIntTopic(IEnumerator<IDisplayItem> leftEnumerator,
-			IEnumerator<IDisplayItem> rightEnumerator)
+			IEnumerator<IDisplayItem> rightEnumerator, ref bool leftHasCurrent, ref bool rightHasCurrent)
 		{
 			if (leftEnumerator?.Current is null || rightEnumerator?.Current is null)
 			{
@@ -108,13 +133,13 @@ namespace CD_Compare.Services
 			{
 				coloringService.ColorNode(leftEnumerator.Current);
 				DifferentItems.Add(new Tuple<IDisplayItem, IDisplayItem>(leftEnumerator.Current, null));
-				leftEnumerator.MoveNext();
+				leftHasCurrent = leftEnumerator.MoveNext();
 			}
 			else if (rightCheck.Contains(Constants.MiscIntRealValueTopic))
 			{
 				coloringService.ColorNode(rightEnumerator.Current);
 				DifferentItems.Add(new Tuple<IDisplayItem, IDisplayItem>(null, rightEnumerator.Current));
-				rightEnumerator.MoveNext();
+				rightHasCurrent = rightEnumerator.MoveNext();
 			}
 		}
 	}
