@@ -52,7 +52,7 @@ namespace CD_Compare.Services
 
     private void ParseInnerValue(XmlNode xmlNode, IDisplayItem item, NodeType type)
     {
-      string innerText = xmlNode.ChildNodes[0].InnerText;
+      string innerText = xmlNode.ChildNodes[0]?.InnerText ?? string.Empty;
       if (string.IsNullOrEmpty(item.DisplayValue))
       {
         item.DisplayValue = innerText;
