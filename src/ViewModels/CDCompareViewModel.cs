@@ -38,7 +38,7 @@ namespace CD_Compare.ViewModels
         private bool enablePreviousButton;
         private int differencesCount;
         private int? currentDifferenceIndex;
-        private List<Tuple<IDisplayItem, IDisplayItem>> differences;
+        private List<Tuple<IDisplayItem, IDisplayItem>> differences = new List<Tuple<IDisplayItem, IDisplayItem>>();
         private bool inPostTextMode;
 
         #endregion
@@ -347,9 +347,9 @@ namespace CD_Compare.ViewModels
             {
                 Title = OpenFileDialogTitle,
                 InitialDirectory = LeftControlDefinition != null 
-                    ? LeftControlDefinition.ControlFileName 
+                    ? Path.GetDirectoryName(LeftControlDefinition.ControlFileName) 
                     : RightControlDefinition != null 
-                        ? RightControlDefinition.ControlFileName : string.Empty,
+                        ? Path.GetDirectoryName(RightControlDefinition.ControlFileName) : string.Empty,
                 Multiselect = false,
                 DefaultExt = ControlDefinition.MachineListExtension,
                 Filter = $"{CtrlDefinition}|*." +
@@ -607,10 +607,14 @@ namespace CD_Compare.ViewModels
                     var swWorker = new BackgroundWorker();
                     swWorker.DoWork += (_, _) =>
                     {
-                        fileHistory.Add(controlDefinition.ControlFileName);
-                        RaisePropertyChanged(controlDefinition.Side == ControlDefinitionSide.Left 
-                            ? nameof(LeftFileHistory) : nameof(RightFileHistory));
-                        SaveFileHistory(fileHistorySettings, fileHistory);
+                        // One worker at a time changes a history and saves the settings
+                        lock (Default)
+                        {
+                            fileHistory.Add(controlDefinition.ControlFileName);
+                            RaisePropertyChanged(controlDefinition.Side == ControlDefinitionSide.Left 
+                                ? nameof(LeftFileHistory) : nameof(RightFileHistory));
+                            SaveFileHistory(fileHistorySettings, fileHistory);
+                        }
                     };
                     swWorker.RunWorkerAsync();
                     return true;
