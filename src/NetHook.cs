@@ -5,6 +5,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using CD_Compare.Interfaces;
+using CD_Compare.Services;
 
 namespace CD_Compare
 {
@@ -57,7 +58,7 @@ namespace CD_Compare
         }
 
         //Display the messages
-        Container.Resolve<IMessageBoxService>().ShowError(message);
+        (Container?.Resolve<IMessageBoxService>() ?? new MessageBoxService()).ShowError(message);
       }
     }
 

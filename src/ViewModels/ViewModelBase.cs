@@ -51,6 +51,7 @@ namespace CD_Compare.ViewModels
 
     protected virtual void OnModelObjectChanging()
     {
+      this.ManagePropertyNotificationSubscription(this.modelObject, false);
     }
 
     protected virtual void OnModelObjectChanged()

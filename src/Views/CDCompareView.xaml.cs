@@ -148,7 +148,11 @@ namespace CD_Compare.Views
 
     private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-      //Each time the data context changes, attach a new Close delegate
+      //Each time the data context changes, move the Close delegate from the old view model to the new one
+      if (e.OldValue is ICloseable oldViewModel)
+      {
+        oldViewModel.Close -= Close;
+      }
       if (DataContext is ICloseable viewModel)
       {
         viewModel.Close += Close;
