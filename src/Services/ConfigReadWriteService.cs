@@ -17,15 +17,15 @@ namespace CD_Compare.Services
       {
         BinaryFormatter binaryFormatter = new BinaryFormatter();
         binaryFormatter.Binder = new PrimitivesOnlyBinder();
-        ConfigData.TopicForeColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.TopicBackColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.TopicItemForeColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.TopicItemBackColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.DataForeColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.DataBackColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.SelectedItemForeColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.SelectedItemBackColor = ((string) binaryFormatter.Deserialize((Stream) fileStream)).ColorFromHexString();
-        ConfigData.ResourceLogging = (bool) binaryFormatter.Deserialize((Stream) fileStream);
+        ConfigData.TopicForeColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.TopicBackColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.TopicItemForeColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.TopicItemBackColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.DataForeColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.DataBackColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.SelectedItemForeColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.SelectedItemBackColor = ((string) binaryFormatter.Deserialize(fileStream)).ColorFromHexString();
+        ConfigData.ResourceLogging = (bool) binaryFormatter.Deserialize(fileStream);
         fileStream.Close();
       }
     }
@@ -39,15 +39,15 @@ namespace CD_Compare.Services
       using (FileStream fileStream = new FileStream(ConfigData.ConfigFileName, FileMode.Create, FileAccess.ReadWrite))
       {
         BinaryFormatter binaryFormatter = new BinaryFormatter();
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.TopicForeColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.TopicBackColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.TopicItemForeColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.TopicItemBackColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.DataForeColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.DataBackColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.SelectedItemForeColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.SelectedItemBackColor.ToString());
-        binaryFormatter.Serialize((Stream) fileStream, (object) ConfigData.ResourceLogging);
+        binaryFormatter.Serialize(fileStream, ConfigData.TopicForeColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.TopicBackColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.TopicItemForeColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.TopicItemBackColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.DataForeColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.DataBackColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.SelectedItemForeColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.SelectedItemBackColor.ToString());
+        binaryFormatter.Serialize(fileStream, ConfigData.ResourceLogging);
         fileStream.Close();
       }
     }
