@@ -53,10 +53,7 @@ namespace CD_Compare.ViewModels
           window.DialogResult = true;
           break;
       }
-      Action close = this.Close;
-      if (close == null)
-        return;
-      close();
+      this.Close?.Invoke();
     }
 
     private void HelpCommandHandler() => this.helpBrowser.Show(Settings.Default.ColorPickerHelpId);

@@ -29,14 +29,14 @@ namespace CD_Compare.ViewModels
       this.modalWindowRunner = modalWindowRunner;
       this.helpBrowser = helpBrowser;
       ConfigReadWriteService.ReadConfig();
-      this.SelectTopicHighlightForeColorCommand = new DelegateCommand(new Action(this.SelectTopicHighlightForeColorCommandHandler));
-      this.SelectTopicHighlightBackColorCommand = new DelegateCommand(new Action(this.SelectTopicHighlightBackColorCommandHandler));
-      this.SelectTopicItemHighlightForeColorCommand = new DelegateCommand(new Action(this.SelectTopicItemHighlightForeColorCommandHandler));
-      this.SelectTopicItemHighlightBackColorCommand = new DelegateCommand(new Action(this.SelectTopicItemHighlightBackColorCommandHandler));
-      this.SelectDataHighlightForeColorCommand = new DelegateCommand(new Action(this.SelectDataHighlightForeColorCommandHandler));
-      this.SelectDataHighlightBackColorCommand = new DelegateCommand(new Action(this.SelectDataHighlightBackColorCommandHandler));
-      this.SelectNavHighlightForeColorCommand = new DelegateCommand(new Action(this.SelectNavHighlightForeColorCommandHandler));
-      this.SelectNavHighlightBackColorCommand = new DelegateCommand(new Action(this.SelectNavHighlightBackColorCommandHandler));
+      this.SelectTopicHighlightForeColorCommand = new DelegateCommand(this.SelectTopicHighlightForeColorCommandHandler);
+      this.SelectTopicHighlightBackColorCommand = new DelegateCommand(this.SelectTopicHighlightBackColorCommandHandler);
+      this.SelectTopicItemHighlightForeColorCommand = new DelegateCommand(this.SelectTopicItemHighlightForeColorCommandHandler);
+      this.SelectTopicItemHighlightBackColorCommand = new DelegateCommand(this.SelectTopicItemHighlightBackColorCommandHandler);
+      this.SelectDataHighlightForeColorCommand = new DelegateCommand(this.SelectDataHighlightForeColorCommandHandler);
+      this.SelectDataHighlightBackColorCommand = new DelegateCommand(this.SelectDataHighlightBackColorCommandHandler);
+      this.SelectNavHighlightForeColorCommand = new DelegateCommand(this.SelectNavHighlightForeColorCommandHandler);
+      this.SelectNavHighlightBackColorCommand = new DelegateCommand(this.SelectNavHighlightBackColorCommandHandler);
       this.OkCommand = new DelegateCommand<object>(this.OkCommandHandler);
       this.HelpCommand = new DelegateCommand(this.HelpCommandHandler);
     }
@@ -221,10 +221,7 @@ namespace CD_Compare.ViewModels
           window.DialogResult = true;
           break;
       }
-      Action close = this.Close;
-      if (close == null)
-        return;
-      close();
+      this.Close?.Invoke();
     }
 
     private void HelpCommandHandler() => this.helpBrowser.Show(Settings.Default.ConfigurationHelpId);
@@ -237,8 +234,7 @@ namespace CD_Compare.ViewModels
         Color = color,
         Title = title
       };
-      Color color1 = this.modalWindowRunner.Show<ColorPickerView>(viewModel) ? viewModel.Color : color;
-      colorSetter(color1);
+      colorSetter(this.modalWindowRunner.Show<ColorPickerView>(viewModel) ? viewModel.Color : color);
     }
   }
 }

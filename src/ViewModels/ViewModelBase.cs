@@ -9,12 +9,12 @@ namespace CD_Compare.ViewModels
     private object modelObject;
 
     protected ViewModelBase()
-      : this((object) null)
+      : this(null)
     {
     }
 
     protected ViewModelBase(object model)
-      : this(model, (IUnityContainer) null)
+      : this(model, null)
     {
     }
 
@@ -70,12 +70,12 @@ namespace CD_Compare.ViewModels
       object model,
       bool subscribe)
     {
-      if (!(model is INotifyPropertyChanged model1))
+      if (!(model is INotifyPropertyChanged notifyingModel))
         return;
       if (subscribe)
-        model1.PropertyChanged += new PropertyChangedEventHandler(this.OnModelPropertyChanged);
+        notifyingModel.PropertyChanged += this.OnModelPropertyChanged;
       else
-        model1.PropertyChanged -= new PropertyChangedEventHandler(this.OnModelPropertyChanged);
+        notifyingModel.PropertyChanged -= this.OnModelPropertyChanged;
     }
   }
 }
