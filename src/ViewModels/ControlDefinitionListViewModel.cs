@@ -89,10 +89,7 @@ namespace CD_Compare.ViewModels
           window.DialogResult = true;
           break;
       }
-      Action close = this.Close;
-      if (close == null)
-        return;
-      close();
+      this.Close?.Invoke();
     }
 
     private bool CanOk(object sender)
@@ -110,14 +107,14 @@ namespace CD_Compare.ViewModels
         dataSet.ReadXml(this.xmlFileName);
         foreach (DataRow row in dataSet.Tables["CD"].Rows)
         {
-          MachineType result = (MachineType) Enum.Parse(typeof (MachineType), row["CD_Type"].ToString());
-          ControlDefinitionItem definitionItem = new ControlDefinitionItem(result, row["PST"].ToString(), this.alreadyLoadedMachineType == MachineType.None || this.alreadyLoadedMachineType == result);
+          MachineType machineType = (MachineType) Enum.Parse(typeof (MachineType), row["CD_Type"].ToString());
+          ControlDefinitionItem definitionItem = new ControlDefinitionItem(machineType, row["PST"].ToString(), this.alreadyLoadedMachineType == MachineType.None || this.alreadyLoadedMachineType == machineType);
           this.ControlDefinitionItems.Add(definitionItem);
         }
       }
       catch (Exception ex)
       {
-        this.MessageBoxService.Show(string.Format(Strings.ErrorLoadingListView, (object) this.xmlFileName, (object) ex.Message), Strings.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+        this.MessageBoxService.Show(string.Format(Strings.ErrorLoadingListView, this.xmlFileName, ex.Message), Strings.ErrorTitle, MessageBoxButton.OK, MessageBoxImage.Error);
       }
     }
   }

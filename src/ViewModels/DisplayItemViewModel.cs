@@ -100,7 +100,7 @@ namespace CD_Compare.ViewModels
     {
       if (other == null)
         return false;
-      if ((object) this == (object) other)
+      if (ReferenceEquals(this, other))
         return true;
       return this.DisplayValue == other.DisplayValue && this.Type == other.Type;
     }
@@ -109,15 +109,15 @@ namespace CD_Compare.ViewModels
     {
       if (other == null)
         return false;
-      if ((object) this == (object) other)
+      if (ReferenceEquals(this, other))
         return true;
-      bool flag1 = true;
+      bool valueEquals = true;
       if (this.Type != NodeType.Data)
-        flag1 = this.Equals(other);
-      bool flag2 = this.Parent == null && other.Parent == null;
+        valueEquals = this.Equals(other);
+      bool parentPathEquals = this.Parent == null && other.Parent == null;
       if (this.Parent != null)
-        flag2 = this.Parent.PathEquals(other.Parent);
-      return flag1 & flag2;
+        parentPathEquals = this.Parent.PathEquals(other.Parent);
+      return valueEquals & parentPathEquals;
     }
 
     public void Reset()
