@@ -1,6 +1,7 @@
 using System.Xml;
 using CD_Compare.Interfaces;
 using CD_Compare.Models;
+using CD_Compare.Resources;
 using CD_Compare.ViewModels;
 using Microsoft.Practices.Unity;
 
@@ -25,25 +26,25 @@ namespace CD_Compare.Services
         return;
       switch (xmlNode.Name)
       {
-        case "#document":
-        case "Control_Definition":
+        case Constants.DocumentTag:
+        case Constants.ControlDefinitionTag:
           this.ParseXml(xmlNode.FirstChild, item);
           break;
-        case "xml":
+        case Constants.XmlTag:
           this.ParseXml(xmlNode.NextSibling, item);
           break;
-        case "_data_set_":
-        case "_topic_name_":
-        case "_name_":
-          this.ParseInnerValue(xmlNode, item, xmlNode.Name == "_topic_name_" ? NodeType.Topic : NodeType.Item);
+        case Constants.DataSetTag:
+        case Constants.TopicNameTag:
+        case Constants.NameTag:
+          this.ParseInnerValue(xmlNode, item, xmlNode.Name == Constants.TopicNameTag ? NodeType.Topic : NodeType.Item);
           this.ParseXml(xmlNode.NextSibling, item);
           break;
-        case "_data_":
+        case Constants.DataTag:
           this.ParseInnerValue(xmlNode, item, NodeType.Data);
           break;
-        case "_topic_":
-        case "_subtopic_":
-        case "_item_":
+        case Constants.TopicTag:
+        case Constants.SubTopicTag:
+        case Constants.ItemTag:
           this.ParseChildren(xmlNode, item);
           this.ParseXml(xmlNode.NextSibling, item);
           break;
@@ -73,7 +74,7 @@ namespace CD_Compare.Services
         return;
       foreach (XmlNode childNode in xmlNode.ChildNodes)
       {
-        if (!(childNode.Name == "_data_"))
+        if (childNode.Name != Constants.DataTag)
         {
           NodeType nodeType = NodeType.Item;
           switch (item.Type)
