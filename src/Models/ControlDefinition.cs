@@ -32,7 +32,7 @@ namespace CD_Compare.Models
 			Type = MachineType.Unknown;
 			// Side Left gives %TEMP%\Control_Data_Left.xml and %TEMP%\Control_Data_Left_TEXT.xml;
 			// any other side uses Right.
-			var suffix = ((ControlDefinitionSide)Side == ControlDefinitionSide.Left) ? Resources.Constants.Left : Resources.Constants.Right;
+			var suffix = (Side == ControlDefinitionSide.Left) ? Resources.Constants.Left : Resources.Constants.Right;
 			DataFileName = Path.Combine(Path.GetTempPath(), string.Format(Resources.Constants.ControlDataFileName, suffix));
 			PostTextDataFileName = Path.Combine(Path.GetTempPath(), string.Format(Resources.Constants.ControlPostTextFileName, suffix));
 		}

@@ -32,7 +32,7 @@ namespace CD_Compare.Services
 				w = Application.Current.MainWindow;
 				if (w is null)
 				{
-					return Application.Current.Windows.Cast<Window>().FirstOrDefault(w => true);
+					return Application.Current.Windows.Cast<Window>().FirstOrDefault();
 				}
 			}
 			w.Activate();
