@@ -70,8 +70,8 @@ namespace CD_Compare.Extensions
 						// Adds the dialog-modal-frame extended style and forces a frame redraw
 						// with SWP_FRAMECHANGED, then clears the big (1) and small (0) icons
 						// through WM_SETICON.
-						int intExTemp = GetWindowLong(hwnd, GwlExStyle);
-						SetWindowLong(hwnd, GwlExStyle, intExTemp | WsExDlgmodalframe);
+						int exStyle = GetWindowLong(hwnd, GwlExStyle);
+						SetWindowLong(hwnd, GwlExStyle, exStyle | WsExDlgmodalframe);
 						SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SwpNoSize | SwpNoMove | SwpNoZorder | SwpFramechanged);
 						SendMessage(hwnd, WmSeticon, new IntPtr(1), IntPtr.Zero);
 						SendMessage(hwnd, WmSeticon, IntPtr.Zero, IntPtr.Zero);

@@ -480,10 +480,10 @@ namespace CD_Compare.ViewModels
                 controlDefinition.Type = (MachineType)Convert.ToInt32(dataset.Tables["CD"].Rows[0]["CD_Type"].ToString());
                 controlDefinition.PstName = dataset.Tables["CD"].Rows[0]["PST"].ToString();
             }
-            catch (System.Security.SecurityException se1)
+            catch (System.Security.SecurityException securityException)
             {
                 controlDefinition = null;
-                ChookInterop.ReportFatalChookDllProblem(se1.Message);
+                ChookInterop.ReportFatalChookDllProblem(securityException.Message);
             }
 
             return controlDefinition;
@@ -604,8 +604,8 @@ namespace CD_Compare.ViewModels
             {
                 if (LoadFile(controlDefinition))
                 {
-                    var swWorker = new BackgroundWorker();
-                    swWorker.DoWork += (_, _) =>
+                    var historyWorker = new BackgroundWorker();
+                    historyWorker.DoWork += (_, _) =>
                     {
                         // One worker at a time changes a history and saves the settings
                         lock (Default)
@@ -616,7 +616,7 @@ namespace CD_Compare.ViewModels
                             SaveFileHistory(fileHistorySettings, fileHistory);
                         }
                     };
-                    swWorker.RunWorkerAsync();
+                    historyWorker.RunWorkerAsync();
                     return true;
                 }
             }
