@@ -36,7 +36,7 @@ namespace CD_Compare
       Application.Current.MainWindow = Container.Resolve<CDCompareView>();
 
       //Add modeless dialog tabs to the MainWindow
-      var tabs = new ModelessDialogTabs.ModelessDialogTabs(Application.Current.MainWindow);
+      new ModelessDialogTabs.ModelessDialogTabs(Application.Current.MainWindow);
 
       return Application.Current.MainWindow;
     }
